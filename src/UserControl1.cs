@@ -404,7 +404,7 @@ namespace WindowsApplication2
                     TextBox1.Left = e.Bounds.Left + 2;
                     TextBox1.Width = checked(e.Bounds.Width - s);
                     TextBox1.Focus();
-                    TextBox1.BeginInvoke(new SelectAllAction(TextBox1.SelectAll));
+                    TextBox1.BeginInvoke(new System.Windows.Forms.MethodInvoker(TextBox1.SelectAll));
                     TextBox1.BackColor = c;
                     TextBox1.Text = item.Value.ToString();
                     e.DrawFocusRectangle();
@@ -471,5 +471,3 @@ namespace WindowsApplication2
         }
     }
 }
-
-internal delegate void SelectAllAction();
