@@ -389,7 +389,6 @@ namespace WindowsApplication2
                 if (c == System.Drawing.Color.Black)
                     c = ListBox1.BackColor;
                 var b = new SolidBrush(c);
-                var p = new Pen(c);
                 g.FillRectangle(b, e.Bounds);
                 float y = e.Bounds.Y + (e.Bounds.Height - g.MeasureString("Xyz", e.Font).Height) / 2f;
                 g.DrawString(item.Value.ToString(), e.Font, Brushes.Black, e.Bounds.X, y);
@@ -411,7 +410,6 @@ namespace WindowsApplication2
                     rndr.DrawBackground(g, new System.Drawing.Rectangle(checked(e.Bounds.Width - s), e.Bounds.Top, s, s));
                 }
 
-                p.Dispose();
                 b.Dispose();
             }
         }
