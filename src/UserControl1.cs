@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Microsoft.VisualBasic;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using Microsoft.VisualBasic.CompilerServices;
 
 namespace WindowsApplication2
@@ -363,7 +362,7 @@ namespace WindowsApplication2
                     __ENCList.RemoveRange(j, __ENCList.Count - j);
                     __ENCList.Capacity = __ENCList.Count;
                 }
-                __ENCList.Add(new WeakReference(RuntimeHelpers.GetObjectValue(value)));
+                __ENCList.Add(new WeakReference(value));
             }
         }
 
@@ -448,7 +447,7 @@ namespace WindowsApplication2
                 }
                 else
                 {
-                    ListBox1.SelectedItem = RuntimeHelpers.GetObjectValue(ListBox1.Items[index]);
+                    ListBox1.SelectedItem = ListBox1.Items[index];
                 }
             }
         }
