@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Microsoft.VisualBasic;
 using System.Drawing;
-using Microsoft.VisualBasic.CompilerServices;
 
 namespace WindowsApplication2
 {
@@ -455,7 +453,7 @@ namespace WindowsApplication2
         private void ContextMenuStrip1_ItemClicked(object sender, System.Windows.Forms.ToolStripItemClickedEventArgs e)
         {
             var item = (ThresholdItem)ListBox1.SelectedItem;
-            if (Operators.CompareString(e.ClickedItem.Text, "None", false) != 0)
+            if (e.ClickedItem.Text != "None")
             {
                 item.Color = e.ClickedItem.BackColor;
             }
