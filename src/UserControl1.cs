@@ -204,17 +204,16 @@ namespace WindowsApplication2
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized), System.Diagnostics.DebuggerNonUserCode()]
             set
             {
-                System.Windows.Forms.ToolStripItemClickedEventHandler value_ItemClicked = new System.Windows.Forms.ToolStripItemClickedEventHandler(ContextMenuStrip1_ItemClicked);
                 var withEventsField__ContextMenuStrip1 = _ContextMenuStrip1;
                 if (withEventsField__ContextMenuStrip1 != null)
                 {
-                    withEventsField__ContextMenuStrip1.ItemClicked -= value_ItemClicked;
+                    withEventsField__ContextMenuStrip1.ItemClicked -= ContextMenuStrip1_ItemClicked;
                 }
 
                 _ContextMenuStrip1 = value;
                 if (_ContextMenuStrip1 != null)
                 {
-                    _ContextMenuStrip1.ItemClicked += value_ItemClicked;
+                    _ContextMenuStrip1.ItemClicked += ContextMenuStrip1_ItemClicked;
                 }
             }
         }
